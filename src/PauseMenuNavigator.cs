@@ -12,13 +12,11 @@ public class PauseMenuNavigator : MonoBehaviour
     int currentIndex = 0;
     bool canNavigate = true;
     CharacterInput controls;
-    /// <summary>
-    /// Never assigned here, so GetMeOut relies on it being set elsewhere.
-    /// </summary>
     PauseMenu pauseMenu;
     void Awake()
     {
         controls = new CharacterInput();
+        pauseMenu = FindObjectOfType<PauseMenu>();
 
         controls.PausedMenu.Movement.performed += ctx =>
         {
@@ -86,9 +84,8 @@ public class PauseMenuNavigator : MonoBehaviour
     IEnumerator NavigationCooldown()
     {
         canNavigate = false;
-        // Uses scaled time; if this runs while Time.timeScale is zero the wait does not finish and
-        // navigation stays blocked.
-        yield return new WaitForSeconds(0.1f);
+        // Unscaled time: this menu runs while Time.timeScale is zero.
+        yield return new WaitForSecondsRealtime(0.1f);
         canNavigate = true;
     }
 

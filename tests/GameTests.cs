@@ -135,12 +135,15 @@ public class GameTests : System.IDisposable
         Assert.Equal((0f, true, true), (Time.timeScale, AudioListener.pause, pauseMenu.pauseMenuUI.activeSelf));
         Assert.Equal((x, 0f), (note.position.x, Find<HitBox>().perfectNote));
 
+        var items = pauseMenu.pauseMenuUI.GetComponent<PauseMenuNavigator>().pauseItems;
+        Run("downArrow", "wait 0.1", "upArrow");
+        Assert.Equal((Color.yellow, Color.white), (ColorOf(items[0]), ColorOf(items[1])));
         Run("enter");
         Assert.Equal((1f, false, false), (Time.timeScale, AudioListener.pause, pauseMenu.pauseMenuUI.activeSelf));
         Run("escape", "escape");
         Assert.Equal(1, Time.timeScale);
 
-        Run("escape", "downArrow", "enter");
+        Run("escape", "wait 0.1", "downArrow", "enter");
         Assert.Same(scene.mainMenu, scene.shown);
         Assert.Equal(1, Time.timeScale);
     }

@@ -152,7 +152,6 @@ namespace UnityEngine
         /// <summary>Runs one frame of the given length in unscaled seconds.</summary>
         public static void Frame(float seconds)
         {
-            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             clock += Time.deltaTime;
             foreach (var behaviour in Active<MonoBehaviour>().ToArray())
@@ -212,7 +211,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime, unscaledDeltaTime, timeScale = 1;
+        public static float deltaTime, timeScale = 1;
     }
 
     public class Rigidbody2D : Component { }

@@ -77,7 +77,9 @@ public class GameTests : System.IDisposable
         var penaltyArea = Find<PenaltyArea>();
         Assert.Equal(0, hitBox.currentScore);
 
-        Run("wait 2", "space", "wait 0.2", "space");
+        Run("wait 2", "space");
+        Assert.Equal((1f, 0f), (hitBox.perfectNote, hitBox.greatNote));
+        Run("wait 0.2", "space");
         Assert.Equal((1f, 1f, 150f, 2f), (hitBox.perfectNote, hitBox.greatNote, hitBox.currentScore, hitBox.streak));
         Assert.Equal(("150", "2"), (display.scoreText.text, display.comboText.text));
 
@@ -102,6 +104,7 @@ public class GameTests : System.IDisposable
         var penaltyArea = Find<PenaltyArea>();
         Run("wait 6");
         Assert.Same(scene.results, scene.shown);
+        Assert.Equal(60, scene.camera.transform.position.x);
         Assert.Equal((8f, -8, "0"), (penaltyArea.missedNote, penaltyArea.anim.GetInteger("HealthIndex"), Find<Results>().comboText.text));
 
         Run("enter");
@@ -111,6 +114,7 @@ public class GameTests : System.IDisposable
 
         Run("wait 7", "downArrow", "enter");
         Assert.Same(scene.mainMenu, scene.shown);
+        Assert.Equal(0, scene.camera.transform.position.x);
     }
 
     [Fact]

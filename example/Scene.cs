@@ -75,6 +75,7 @@ public class Scene
                 frames = Math.Max(1, (int)Math.Ceiling(float.Parse(words[1]) / FrameLength));
                 break;
             case "show":
+            case "":
                 break;
             default:
                 InputSystem.Press(words[0]);

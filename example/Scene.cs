@@ -62,8 +62,9 @@ public class Scene
     public string Run(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var command = words.Length == 0 ? "" : words[0];
         int frames = 1;
-        switch (words.Length == 0 ? "" : words[0])
+        switch (command)
         {
             case "mouse":
                 Mouse.current.position.value = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
@@ -78,7 +79,7 @@ public class Scene
             case "":
                 break;
             default:
-                InputSystem.Press(words[0]);
+                InputSystem.Press(command);
                 break;
         }
         for (int i = 0; i < frames && running; i++)
@@ -86,7 +87,7 @@ public class Scene
             Engine.Frame(FrameLength);
             if (shown == level && notes.childCount == 0) Show(results);
         }
-        return words.Length > 0 && words[0] == "show" ? Describe() : "";
+        return command == "show" ? Describe() : "";
     }
 
     /// <summary>What the screen shows: camera, texts, colours, health, music and background.</summary>

@@ -57,12 +57,15 @@ namespace UnityEngine.InputSystem
         public static void Press(string control)
         {
             foreach (var action in InputAction.enabled.ToArray())
+            {
+                if (!InputAction.enabled.Contains(action)) continue;
                 foreach (var (path, value) in action.bindings)
-                    if (InputAction.enabled.Contains(action) && (path == control || path.EndsWith(">/" + control)))
+                    if (path == control || path.EndsWith(">/" + control))
                     {
                         action.Perform(value);
                         break;
                     }
+            }
         }
     }
 

@@ -107,7 +107,7 @@ public class MenuNavigator : MonoBehaviour
                     item.OnSelect();
                 }
             }
-            return true;
+            return item != null;
         }
         return false;
     }
@@ -118,8 +118,7 @@ public class MenuNavigator : MonoBehaviour
     }
 
     void HandleMouseClick(){
-        // Runs the hover check a second time in the same frame; a click on a non-item collider
-        // submits the current selection.
+        // Runs the hover check a second time in the same frame.
         if(CheckMouseHover() && Mouse.current.leftButton.wasPressedThisFrame){
             menuItems[currentIndex].OnSubmit();
         }

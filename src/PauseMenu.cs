@@ -28,6 +28,7 @@ public class PauseMenu : MonoBehaviour
     void OnDisable()
     {
         menu.Disable();
+        menu.performed -= Pause;
     }
 
     void Pause(InputAction.CallbackContext context)

@@ -114,7 +114,7 @@ public class PauseMenuNavigator : MonoBehaviour
                     item.OnSelect();
                 }
             }
-            return true;
+            return item != null;
         }
         return false;
     }
@@ -124,8 +124,6 @@ public class PauseMenuNavigator : MonoBehaviour
     }
 
     void HandleMouseClick(){
-        // Any collider under the cursor counts as a hit, so clicking a non-item submits the
-        // current selection.
         if(CheckMouseHover() && Mouse.current.leftButton.wasPressedThisFrame){
             pauseItems[currentIndex].OnSubmit();
         }

@@ -28,12 +28,13 @@ public class PenaltyArea : MonoBehaviour
 
     void Update()
     {
-        // Failure fires every frame once health reaches -8, not just once.
+        // Failure fires once, when health reaches -8.
         if(currentHealth <= -8)
         {
             // Clears the stored best combo on failure so the results screen shows zero.
             PlayerPrefs.SetFloat("HighScore", 0);
             Failed.Invoke();
+            enabled = false;
         }
     }
 }

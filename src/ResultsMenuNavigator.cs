@@ -103,7 +103,7 @@ public class ResultsMenuNavigator : MonoBehaviour
                     item.OnSelect();
                 }
             }
-            return true;
+            return item != null;
         }
         return false;
     }

@@ -106,7 +106,7 @@ public class SongMenuNavigator : MonoBehaviour
                     item.OnSelect();
                 }
             }
-            return true;
+            return item != null;
         }
         return false;
     }
@@ -116,7 +116,7 @@ public class SongMenuNavigator : MonoBehaviour
     }
 
     void HandleMouseClick(){
-        // A click over any collider submits the current song.
+        // A click over a song item submits the current song.
         if(CheckMouseHover() && Mouse.current.leftButton.wasPressedThisFrame){
             songItems[currentIndex].OnSubmit();
         }

@@ -38,11 +38,12 @@ public class SpeedAdjuster : MonoBehaviour
 
     void Update()
     {
-        // Music starts additionalDelay seconds before notes reach the line; predelay is only
+        // Music starts additionalDelay seconds before notes reach the line, once; predelay is only
         // refreshed in the editor by gizmo drawing.
         if (!audioSource.isPlaying && timer >= predelay - additionalDelay)
         {
             audioSource.Play();
+            enabled = false;
         }
         timer += Time.deltaTime;
     }

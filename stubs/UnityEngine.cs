@@ -108,6 +108,8 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
+        public bool enabled = true;
+
         public void StartCoroutine(IEnumerator routine)
         {
             if (routine.MoveNext()) Engine.routines.Add(routine);
@@ -156,7 +158,7 @@ namespace UnityEngine
             clock += Time.deltaTime;
             foreach (var behaviour in Active<MonoBehaviour>().ToArray())
             {
-                if (!behaviour.gameObject.activeInHierarchy) continue;
+                if (!behaviour.gameObject.activeInHierarchy || !behaviour.enabled) continue;
                 if (!behaviour.started)
                 {
                     behaviour.started = true;

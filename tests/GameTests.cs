@@ -126,6 +126,9 @@ public class GameTests : System.IDisposable
         Assert.False(adjuster.audioSource.isPlaying);
         Run("wait 0.2");
         Assert.True(adjuster.audioSource.isPlaying);
+        adjuster.audioSource.Pause(); // the clip ends
+        Run("wait 0.1");
+        Assert.False(adjuster.audioSource.isPlaying);
     }
 
     [Fact]

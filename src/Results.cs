@@ -25,25 +25,25 @@ public class Results : MonoBehaviour
     }
 
     public string GetRank(){
-        float rankThough = Accuracy();
+        float accuracy = Accuracy();
         // Only an all-perfect run reaches 100 and SS; a single great or miss caps below it.
-        if(rankThough >= 100){
+        if(accuracy >= 100){
             return "SS";
         }
 
-        if(rankThough >= 90){
+        if(accuracy >= 90){
             return "S";
         }
 
-        if(rankThough >= 80){
+        if(accuracy >= 80){
             return "A";
         }
 
-        if(rankThough >=70){
+        if(accuracy >=70){
             return "B";
         }
 
-        if(rankThough >= 60){
+        if(accuracy >= 60){
             return "C";
         }
 

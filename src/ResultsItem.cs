@@ -6,29 +6,29 @@ using UnityEngine.InputSystem;
 public class ResultsItem : MonoBehaviour
 {
     /// <summary>
-    /// Named spriteRenderer but holds a TextMeshPro; the object needs that component.
+    /// The object needs a TextMeshPro.
     /// </summary>
-    TextMeshPro spriteRenderer;
+    TextMeshPro textMesh;
     Color idleColor;
     public Color hoverColor;
     public UnityEvent SubmitEvent;
 
     void Awake()
     {
-        spriteRenderer = GetComponent<TextMeshPro>();
+        textMesh = GetComponent<TextMeshPro>();
         // Colour is cached once on Awake and restored on deselect.
-        idleColor = spriteRenderer.color;
+        idleColor = textMesh.color;
     }
 
     public void OnSelect()
     {
         Debug.Log($"{name} selected");
-        spriteRenderer.color = hoverColor;
+        textMesh.color = hoverColor;
     }
 
     public void OnDeselect()
     {
-        spriteRenderer.color = idleColor;
+        textMesh.color = idleColor;
     }
 
     public void OnSubmit()

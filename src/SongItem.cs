@@ -6,9 +6,9 @@ using UnityEngine.InputSystem;
 public class SongItem : MonoBehaviour
 {
     /// <summary>
-    /// Holds a TextMeshPro despite the name, so the object needs one.
+    /// The object needs a TextMeshPro.
     /// </summary>
-    TextMeshPro spriteRenderer;
+    TextMeshPro textMesh;
     Color idleColor;
     public Color hoverColor;
     public UnityEvent SubmitEvent;
@@ -16,19 +16,19 @@ public class SongItem : MonoBehaviour
 
     void Awake()
     {
-        spriteRenderer = GetComponent<TextMeshPro>();
-        idleColor = spriteRenderer.color;
+        textMesh = GetComponent<TextMeshPro>();
+        idleColor = textMesh.color;
     }
 
     public void OnSelect()
     {
         Debug.Log($"{name} selected");
-        spriteRenderer.color = hoverColor;
+        textMesh.color = hoverColor;
     }
 
     public void OnDeselect()
     {
-        spriteRenderer.color = idleColor;
+        textMesh.color = idleColor;
         // The select event fires when this item loses selection, after its colour is reset.
         SelectEvent.Invoke();
     }

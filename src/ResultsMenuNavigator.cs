@@ -99,7 +99,7 @@ public class ResultsMenuNavigator : MonoBehaviour
                         currentItem.OnDeselect();
                     }
                     // Unlisted items yield -1 and the next index access throws.
-                    currentIndex = GetIndexOfMenuItem(item);
+                    currentIndex = GetIndexOfResultsItem(item);
                     item.OnSelect();
                 }
             }
@@ -119,7 +119,7 @@ public class ResultsMenuNavigator : MonoBehaviour
         }
     }
 
-    int GetIndexOfMenuItem(ResultsItem item){
+    int GetIndexOfResultsItem(ResultsItem item){
         for(int i = 0; i < resultsItems.Length; i++){
             if(resultsItems[i] == item) return i;
         }
